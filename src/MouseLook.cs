@@ -1,0 +1,60 @@
+using UnityEngine;
+
+[AddComponentMenu("Camera-Control/Mouse Look")]
+public class MouseLook : MonoBehaviour
+{
+	public enum RotationAxes
+	{
+		MouseXAndY = 0,
+		MouseX = 1,
+		MouseY = 2
+	}
+	
+	public RotationAxes axes = RotationAxes.MouseXAndY;
+	public float sensitivityX = 15F;
+	public float sensitivityY = 15F;
+	
+	public float minimumX = -360F;
+	public float maximumX = 360F;
+	
+	public float minimumY = -60F;
+	public float maximumY = 60F;
+	
+	float rotationY = 0F;
+
+	void Update ()
+	{
+		if (axes == RotationAxes.MouseXAndY)
+		{
+			// Yaw builds on the current angle and is not clamped.
+			float rotationX = transform.localEulerAngles.y + Input.GetAxis("Pitch") * sensitivityX;
+			
+			rotationY += Input.GetAxis("Yaw") * sensitivityY;
+			// The vertical angle is kept in its own field because localEulerAngles wraps to
+			// 0..360, which would defeat the clamp.
+			rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+			
+			// Negated so a positive axis tilts the view upward.
+			transform.localEulerAngles = new Vector3(-rotationY, rotationX, 0);
+		}
+		else if (axes == RotationAxes.MouseX)
+		{
+			// In this mode the Pitch axis drives horizontal turning.
+			transform.Rotate(0, Input.GetAxis("Pitch") * sensitivityX, 0);
+		}
+		else
+		{
+			rotationY += Input.GetAxis("Yaw") * sensitivityY;
+			rotationY = Mathf.Clamp (rotationY, minimumY, maximumY);
+			
+			transform.localEulerAngles = new Vector3(-rotationY, transform.localEulerAngles.y, 0);
+		}
+	}
+	
+	void Start ()
+	{
+		// Make the rigid body not change rotation
+		if (rigidbody)
+			rigidbody.freezeRotation = true;
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using System.Collections;
+
+public class Streck : MonoBehaviour {
+	/// <summary>
+	/// After existTime seconds, Update calls Destroy on this component.
+	/// </summary>
+	public int existTime = 5;
+	bool wait;
+	// Use this for initialization
+	void Start () {
+		StartCoroutine(Wait());
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if(wait) {
+			Destroy(this);
+		}
+	}
+	IEnumerator Wait () {
+		yield return new WaitForSeconds(existTime);
+		wait = true;
+	}
+}
