@@ -3,7 +3,7 @@ using System.Collections;
 
 public class Streck : MonoBehaviour {
 	/// <summary>
-	/// After existTime seconds, Update calls Destroy on this component.
+	/// After existTime seconds, Update destroys the projectile object.
 	/// </summary>
 	public int existTime = 5;
 	bool wait;
@@ -15,7 +15,7 @@ public class Streck : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(wait) {
-			Destroy(this);
+			Destroy(gameObject);
 		}
 	}
 	IEnumerator Wait () {
