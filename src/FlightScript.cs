@@ -77,7 +77,9 @@ public class FlightScript : MonoBehaviour {
 			}
 		}
 		else {
-			StartCoroutine(GainEnergy());
+			if(gainEnergy) {
+				StartCoroutine(GainEnergy());
+			}
 			if(AmbientSpeed > 200) {
 				AmbientSpeed--;
 			}

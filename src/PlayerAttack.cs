@@ -37,8 +37,8 @@ public class PlayerAttack : MonoBehaviour {
 				Attack();
 			}
 		}
-		// Drops stop at zero. currDrops starts at maxDrops, which is 10.
-		if((Input.GetAxis(drop) > 0.3f || Input.GetAxis(drop) < -0.3f) && currDrops > 0) {
+		// Drops need a power-up and stop at zero. currDrops starts at maxDrops, which is 10.
+		if((Input.GetAxis(drop) > 0.3f || Input.GetAxis(drop) < -0.3f) && currDrops > 0 && canDrop) {
 			if(Time.time > nextAttack) {
 				nextAttack = Time.time + attackInterval;
 				
@@ -54,9 +54,10 @@ public class PlayerAttack : MonoBehaviour {
 		// Sound and animation always play. Only targets within 10.5 units take 10 damage.
 		if(distance < 10.5f) {
 			PlayerHealth enemyHealth = (PlayerHealth)target.GetComponent("PlayerHealth");
+			bool alive = enemyHealth.curHealth > 0;
 			enemyHealth.AddjustCurrentHealth(-10);
 			// Score rises only on the hit that leaves health at zero or below.
-			if(enemyHealth.curHealth <= 0) {
+			if(alive && enemyHealth.curHealth <= 0) {
 				myScore += 1;
 			}
 				Debug.Log("Attack");

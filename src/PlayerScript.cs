@@ -8,6 +8,7 @@ public class PlayerScript : MonoBehaviour {
 	PlayerAttack pA;
 	int damage = 10;
 	bool wait;
+	bool dead;
 	// Use this for initialization
 	void Start () {
 		ph = (PlayerHealth)GetComponent("PlayerHealth");
@@ -19,13 +20,17 @@ public class PlayerScript : MonoBehaviour {
 		// Respawn happens only once Wait has set the flag. Health is restored to maxHealth at that
 		// point.
 		if(ph.curHealth <= 0) {
-			GameObject explode = Instantiate(explosion, transform.position, Quaternion.identity) as GameObject;
-			Destroy(explode, 5);
-			StartCoroutine(Wait());
+			if(!dead) {
+				dead = true;
+				GameObject explode = Instantiate(explosion, transform.position, Quaternion.identity) as GameObject;
+				Destroy(explode, 5);
+				StartCoroutine(Wait());
+			}
 				if(wait) {
 					transform.position = spawn.transform.position;
 					ph.curHealth = ph.maxHealth;
 					wait = false;
+					dead = false;
 				}
 		}
 		

@@ -49,6 +49,11 @@ public class Jobs {
 		Assert.True(f.AmbientSpeed > 200);
 		Example.Play(5.5f);
 		Assert.Equal(200, f.AmbientSpeed);
+		Input.axes["Accelerate1"] = 0;
+		Example.Play(2);
+		Input.axes["Accelerate1"] = 1;
+		Example.Play(4);
+		Assert.Equal(200, f.AmbientSpeed);
 	}
 
 	[Fact]
@@ -69,13 +74,16 @@ public class Jobs {
 		Assert.Equal(80, h.curHealth);
 		p2.transform.position -= new Vector3(0, 0, 0.6f);
 		h.curHealth = 10;
-		Example.Play(0.7f);
+		Example.Play(1.4f);
 		Assert.Equal(0, h.curHealth);
 		Assert.Equal(1, a.myScore);
 	}
 
 	[Fact]
 	public void DropsShareTheCooldownStopAtTenAndExpire () {
+		Input.axes["Drop1"] = 1;
+		Example.Play(0.5f);
+		Example.Hit("Player1", "Power-up");
 		Input.axes["Drop1"] = 0.3f;
 		Example.Play(0.5f);
 		Assert.Equal(0, Count("Streck(Clone)"));
@@ -128,11 +136,15 @@ public class Jobs {
 		Assert.Equal(0, a.myScore);
 		Example.Play(1);
 		Assert.Equal(0, h.curHealth);
-		Assert.True(Count("Explosion(Clone)") > 0);
+		Assert.Equal(1, Count("Explosion(Clone)"));
 		Example.Play(1.1f);
 		Assert.Equal(100, h.curHealth);
 		Vector3 spawn = Get<PlayerScript>(p1).spawn.transform.position;
 		Assert.True(Vector3.Distance(spawn, p1.transform.position) < 0.5f);
+		Example.Hit("Player1", "Water");
+		Example.Play(1);
+		Assert.Equal(0, h.curHealth);
+		Assert.Equal(2, Count("Explosion(Clone)"));
 	}
 
 	[Fact]
