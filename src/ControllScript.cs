@@ -40,7 +40,7 @@ public class ControllScript : MonoBehaviour {
 		spawning = true;
 		// Integer Random.Range excludes the max, so x falls in -90 to 149.
 		Vector3 powerUpPos = new Vector3(Random.Range(-90, 150), Random.Range(83, 110), Random.Range(-250, -10));
-		GameObject power = Instantiate(PowerUp, powerUpPos, Quaternion.identity) as GameObject;
+		Instantiate(PowerUp, powerUpPos, Quaternion.identity);
 		StartCoroutine(WaitForSeconds());
 	}
 	IEnumerator WaitForSeconds() {

@@ -42,7 +42,7 @@ public class PlayerAttack : MonoBehaviour {
 			if(Time.time > nextAttack) {
 				nextAttack = Time.time + attackInterval;
 				
-				GameObject strick = Instantiate(streck, dropper.transform.position, Quaternion.identity) as GameObject;
+				Instantiate(streck, dropper.transform.position, Quaternion.identity);
 				currDrops -= 1;
 			}
 		}
