@@ -38,27 +38,23 @@ public class FlightScript : MonoBehaviour {
 	}
 	
 	void FixedUpdate () {
-		UpdateFunction(); 
+		Fly(); 
 	}
-	void UpdateFunction() {
+	void Fly() {
 		
 		Quaternion quat = Quaternion.identity;
-		float xTilt = 0.0f;
-		float yTilt = 0.0f;
-		float zTilt = 0.0f;
 		// Scaling by fixedDeltaTime makes full stick turn about RotationSpeed degrees per second.
-		xTilt = Input.GetAxis(Roll) * (Time.fixedDeltaTime * RotationSpeed);
-		yTilt = Input.GetAxis(Pitch) * (Time.fixedDeltaTime * RotationSpeed);
-		zTilt = Input.GetAxis(Yaw) * (Time.fixedDeltaTime * RotationSpeed);
+		float rollTilt = Input.GetAxis(Roll) * (Time.fixedDeltaTime * RotationSpeed);
+		float pitchTilt = Input.GetAxis(Pitch) * (Time.fixedDeltaTime * RotationSpeed);
+		float yawTilt = Input.GetAxis(Yaw) * (Time.fixedDeltaTime * RotationSpeed);
 		
 		
 		
 		// Pitch maps to x, yaw to y and roll to z. The negations flip the stick directions.
-		quat.eulerAngles = new Vector3(-yTilt, zTilt, -xTilt);
+		quat.eulerAngles = new Vector3(-pitchTilt, yawTilt, -rollTilt);
 		rigidbody.rotation *= quat;
 		
-		Vector3 forward = Vector3.forward;
-		forward = rigidbody.rotation * forward;
+		Vector3 forward = rigidbody.rotation * Vector3.forward;
 		if(Input.GetButton(Decelerate)) {
 			AmbientSpeed = AmbientSpeed - BrakeMax;
 		}
