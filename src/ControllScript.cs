@@ -41,9 +41,9 @@ public class ControllScript : MonoBehaviour {
 		// Integer Random.Range excludes the max, so x falls in -90 to 149.
 		Vector3 powerUpPos = new Vector3(Random.Range(-90, 150), Random.Range(83, 110), Random.Range(-250, -10));
 		Instantiate(PowerUp, powerUpPos, Quaternion.identity);
-		StartCoroutine(WaitForSeconds());
+		StartCoroutine(SpawnDelay());
 	}
-	IEnumerator WaitForSeconds() {
+	IEnumerator SpawnDelay() {
 		// The integer overload gives a delay of 10 to 14 whole seconds.
 		yield return new WaitForSeconds(Random.Range(minTime, maxTime));
 		spawning = false;
